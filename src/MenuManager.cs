@@ -202,17 +202,17 @@ public class MenuManager : MonoBehaviour
         curTime += Time.deltaTime;
         if (curTime >= 2f)
         {
-            // The index is advanced after playing, so sfxIndex already points one clip past the
-            // one just heard when the shout arrives.
-            sfxText.text = clipNames[sfxIndex];
-            GetComponent<AudioSource>().clip = clips[sfxIndex];
-            GetComponent<AudioSource>().PlayOneShot(clips[sfxIndex]);
+            // The index is advanced before playing, so sfxIndex points at the clip just heard when
+            // the shout arrives.
             curTime = 0;
             sfxIndex++;
             if (sfxIndex >= clips.Length)
             {
                 sfxIndex = 0;
             }
+            sfxText.text = clipNames[sfxIndex];
+            GetComponent<AudioSource>().clip = clips[sfxIndex];
+            GetComponent<AudioSource>().PlayOneShot(clips[sfxIndex]);
         }
     }
     /// <summary>

@@ -16,15 +16,15 @@ public class GameTests
     {
         Play.Game(Play.Voice((0, 1, Steady), (2, 4, Steady)));
         Transform player = Play.Get("Player").transform;
-        Play.Until(1);
+        Engine.Run(1);
         Assert.InRange(player.position.x, 4.5f, 5.1f);
-        Play.Until(2);
+        Engine.Run(2);
         Assert.InRange(player.position.x, 4.5f, 5.1f);
         Play.MovePlayer("SlowOb", -2);
-        Play.Until(3);
+        Engine.Run(3);
         Assert.InRange(player.position.x, 19.8f, 20.1f);
         Play.MovePlayer("SlowOb", 10);
-        Play.Until(4);
+        Engine.Run(4);
         Assert.InRange(player.position.x, 34.8f, 35.1f);
     }
 
@@ -100,11 +100,11 @@ public class GameTests
         Rigidbody2D bird = Play.Get<Rigidbody2D>("Bird");
         // The voice runs the player after the bird, 15 behind it.
         Play.MovePlayer("Bird", -15);
-        Play.Until(1);
+        Engine.Run(1);
         Assert.Equal(0, bird.velocity.x);
-        Play.Until(2.9);
+        Engine.Run(2.9);
         Assert.Equal(5, bird.velocity.x);
-        Play.Until(3.2);
+        Engine.Run(3.2);
         Assert.Equal(10, bird.velocity.x);
         Play.MovePlayer("Bird");
         Play.Run(0.6);

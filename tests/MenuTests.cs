@@ -14,7 +14,7 @@ public class MenuTests
     public void NoVoiceIsReadDuringTheOpening()
     {
         Play.Menu(Play.Voice((1.0, 1.9, Play.Shout)));
-        Play.Until(2.5);
+        Engine.Run(2.5);
         Assert.Equal(0, Play.Printed("Game Start"));
         Assert.False(Play.Field<bool>(Play.Get<MenuManager>("MenuManager"), "isOpening"));
     }
@@ -23,9 +23,9 @@ public class MenuTests
     public void ShoutOnGameStartLoadsTheGameAndAQuieterVoicePicksNothing()
     {
         Play.Menu(Play.Voice((2.3, 2.6, 0.1f), (3.0, 3.2, Play.Shout)));
-        Play.Until(2.9);
+        Engine.Run(2.9);
         Assert.Null(Play.Get("Player"));
-        Play.Until(3.3);
+        Engine.Run(3.3);
         Assert.Equal(1, Play.Printed("Game Start"));
         Assert.NotNull(GameObject.FindGameObjectWithTag("Player"));
         Assert.True(SoundManager.instance);
@@ -37,10 +37,10 @@ public class MenuTests
         Play.Menu(Play.Voice((12.5, 13.4, Play.Shout)));
         foreach ((double time, int lit) in new[] { (3.0, 0), (5.0, 1), (9.0, 3), (11.0, 0), (12.4, 1) })
         {
-            Play.Until(time);
+            Engine.Run(time);
             Assert.Equal(lit, Enumerable.Range(0, 4).Single(i => Play.Get("Main" + i).activeSelf));
         }
-        Play.Until(14);
+        Engine.Run(14);
         Assert.Equal(1, Play.Printed("Setting"));
         Assert.Equal(0, Play.Printed("Resume"));
         Assert.True(Play.Get("SettingMenuPanel").activeSelf);
@@ -50,10 +50,10 @@ public class MenuTests
     public void SettingOpensAndResumeReturns()
     {
         Play.Menu(Play.Shouts(4.5, 5.8));
-        Play.Until(5);
+        Engine.Run(5);
         Assert.True(Play.Get("SettingMenuPanel").activeSelf);
         Assert.False(Play.Get("MainMenuPanel").activeSelf);
-        Play.Until(6.2);
+        Engine.Run(6.2);
         Assert.False(Play.Get("SettingMenuPanel").activeSelf);
         Assert.True(Play.Get("MainMenuPanel").activeSelf);
     }
@@ -62,13 +62,13 @@ public class MenuTests
     public void SoundVolumeStoresTheSweptSliders()
     {
         Play.Menu(Play.Shouts(4.5, 7.0, 8.5, 10.0, 11.5));
-        Play.Until(8.2);
+        Engine.Run(8.2);
         Assert.True(Play.Get("SoundPanel").activeSelf);
         Assert.InRange(Play.Get<Slider>("MusicSlider").value, 0.5f, 0.65f);
-        Play.Until(11.2);
+        Engine.Run(11.2);
         Assert.InRange(Play.Get<Slider>("MusicSlider").value, 0.6f, 0.9f);
         Assert.InRange(Play.Get<Slider>("SfxSlider").value, 0.6f, 0.9f);
-        Play.Until(13);
+        Engine.Run(13);
         SoundManager sound = SoundManager.instance;
         Assert.Equal(Play.Get<Slider>("MusicSlider").value, Play.Field<AudioSource>(sound, "bgmSource").volume);
         Assert.Equal(Play.Get<Slider>("SfxSlider").value, Play.Field<AudioSource>(sound, "sfxSource").volume);
@@ -81,13 +81,13 @@ public class MenuTests
     {
         // SFX, previous slot, preview, keep, back.
         Play.Menu(Play.Shouts(4.5, 9.0, 10.2, 12.7, 17.2, 21.7));
-        Play.Until(10.5);
+        Engine.Run(10.5);
         Assert.Equal("tape : AudioClips7", Play.Get<TMP_Text>("SfxInfo").text);
-        Play.Until(17.5);
+        Engine.Run(17.5);
         Assert.Equal(2, Play.Printed("MenuManager plays"));
         Assert.Equal("AudioClips2", Play.Get<TMP_Text>("SfxText").text);
         Assert.Equal("AudioClips2", SoundManager.instance.sfxClips[(int)Sfx.tape].name);
-        Play.Until(22);
+        Engine.Run(22);
         Assert.True(Play.Get("SettingMenuPanel").activeSelf);
 
         Play.Menu(Play.Voice(), true);
@@ -100,9 +100,9 @@ public class MenuTests
     {
         // SFX, record with a voice in it, then the preview; the voice picks nothing while recording.
         Play.Menu(Play.Voice((4.5, 4.7, Play.Shout), (9.0, 9.2, Play.Shout), (13.5, 13.7, Play.Shout), (14.5, 15.5, 0.3f), (25.0, 25.2, Play.Shout)));
-        Play.Until(18.4);
+        Engine.Run(18.4);
         Assert.False(File.Exists(Path.Combine(Play.folder, "Resources", "AudioClips", "AudioClips8.wav")));
-        Play.Until(18.6);
+        Engine.Run(18.6);
         AudioClip recording = Resources.LoadAll<AudioClip>("AudioClips").Last();
         Assert.Equal("AudioClips8", recording.name);
         float[] samples = new float[recording.samples];
@@ -110,7 +110,7 @@ public class MenuTests
         Assert.Equal(5 * AudioSettings.outputSampleRate, samples.Length);
         Assert.InRange(samples.Count(s => s == 0.3f || s == -0.3f), 44000, 44200);
         Assert.False(Play.Field<bool>(Play.Get<MenuManager>("MenuManager"), "isChangeSfx"));
-        Play.Until(25.3);
+        Engine.Run(25.3);
         Assert.Equal("AudioClips8", Play.Field<string[]>(Play.Get<MenuManager>("MenuManager"), "clipNames").Last());
     }
 
@@ -118,10 +118,10 @@ public class MenuTests
     public void CreditsSlideInAndAShoutSlidesThemAway()
     {
         Play.Menu(Play.Shouts(6.5, 8.0));
-        Play.Until(7.2);
+        Engine.Run(7.2);
         Assert.Equal(0, Play.Get("Credit").transform.position.y);
         Assert.False(Play.Get("MainMenuPanel").activeSelf);
-        Play.Until(8.7);
+        Engine.Run(8.7);
         Assert.Equal(-1200, Play.Get("Credit").transform.position.y);
         Assert.True(Play.Get("MainMenuPanel").activeSelf);
     }
@@ -130,7 +130,7 @@ public class MenuTests
     public void GameOutQuits()
     {
         Play.Menu(Play.Shouts(8.5));
-        Play.Until(20);
+        Engine.Run(20);
         Assert.True(Engine.quit);
         Assert.InRange(Engine.time, 8.5, 8.6);
     }

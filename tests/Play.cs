@@ -45,12 +45,16 @@ static class Play
     }
 
     /// <summary>
-    /// Loads scene 0 on a fresh engine; a new run keeps the temp folder of the last one.
+    /// Loads scene 0 on a fresh engine and a new temp folder; a new run keeps the last one's.
     /// </summary>
     public static void Menu(float[] voice, bool newRun = false)
     {
         if (!newRun)
         {
+            if (folder != null)
+            {
+                Directory.Delete(folder, true);
+            }
             folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             string clips = Path.Combine(folder, "Resources", "AudioClips");
             Directory.CreateDirectory(clips);
@@ -78,11 +82,6 @@ static class Play
         SceneManager.LoadScene(1);
         Engine.Frame();
         Engine.Frame();
-    }
-
-    public static void Until(double time)
-    {
-        Engine.Run(time);
     }
 
     public static void Run(double seconds)

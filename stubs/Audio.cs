@@ -124,6 +124,7 @@ namespace UnityEngine
 
         public static void End(string deviceName)
         {
+            // GetPosition writes what was heard up to now into the clip.
             GetPosition(deviceName);
             recording = null;
         }

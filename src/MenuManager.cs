@@ -100,8 +100,10 @@ public class MenuManager : MonoBehaviour
             }
 
             // Resetting the timer keeps the main menu highlight from jumping as soon as the menu
-            // returns.
+            // returns; the lock keeps the same shout from picking on it.
             curTime = 0f;
+            canSelect = false;
+            Invoke(nameof(WaitCanSelect), cantSelectTime);
             
             credit.DOLocalMoveY(-1200, 0.5f).SetEase(Ease.InOutBack).OnComplete(() =>
             {
@@ -482,11 +484,11 @@ public class MenuManager : MonoBehaviour
         AudioClip trimmedClip = RemoveSilenceFromEnd(clip, threshold);
 
         GetComponent<AudioSource>().clip = trimmedClip;
-        GetComponent<AudioSource>().PlayOneShot(clip);
+        GetComponent<AudioSource>().PlayOneShot(trimmedClip);
         // The new file is named after the count of clips already loaded, so with 3 clips it
         // becomes AudioClips3.
         int length = Resources.LoadAll<AudioClip>("AudioClips").Length;
-        SavWav.Save("AudioClips"+length, clip, false);
+        SavWav.Save("AudioClips"+length, trimmedClip, false);
         isRecording = false;
         // Restarts the microphone input that loudness is read from, since this recording used the
         // same device.
@@ -503,13 +505,14 @@ public class MenuManager : MonoBehaviour
         originalClip.GetData(samples, 0);
 
         int endIndex = samples.Length - 1;
-        // If every sample is below threshold, endIndex ends at -1 and the new data is empty.
+        // If every sample is below threshold, endIndex ends at -1 and one frame is kept, as a clip
+        // cannot be empty.
         while (endIndex >= 0 && Mathf.Abs(samples[endIndex]) < threshold)
         {
             endIndex--;
         }
 
-        int newLength = endIndex + 1;
+        int newLength = System.Math.Max(endIndex + 1, originalClip.channels);
         float[] newSamples = new float[newLength];
         System.Array.Copy(samples, newSamples, newLength);
 

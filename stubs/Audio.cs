@@ -19,6 +19,11 @@ namespace UnityEngine
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
+            // As in Unity, a clip needs at least one sample.
+            if (lengthSamples <= 0)
+            {
+                throw new ArgumentException("A clip's length must be larger than 0");
+            }
             return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency, data = new float[lengthSamples * channels] };
         }
 

@@ -107,7 +107,8 @@ public class MenuTests
         Assert.Equal("AudioClips8", recording.name);
         float[] samples = new float[recording.samples];
         recording.GetData(samples, 0);
-        Assert.Equal(5 * AudioSettings.outputSampleRate, samples.Length);
+        // Saved without the silence after the voice.
+        Assert.Equal(0.3f, System.Math.Abs(samples.Last()));
         Assert.InRange(samples.Count(s => s == 0.3f || s == -0.3f), 44000, 44200);
         Assert.False(Play.Field<bool>(Play.Get<MenuManager>("MenuManager"), "isChangeSfx"));
         Engine.Run(25.3);
@@ -115,13 +116,25 @@ public class MenuTests
     }
 
     [Fact]
+    public void SilentRecordingIsSavedAndTheMenuGoesOn()
+    {
+        // The record shout ends before the frame that acts on it, so the five seconds are silent.
+        Play.Menu(Play.Voice((4.5, 4.7, Play.Shout), (9.0, 9.2, Play.Shout), (13.51, 13.5165, Play.Shout)));
+        Engine.Run(18.6);
+        Assert.False(Play.Field<bool>(Play.Get<MenuManager>("MenuManager"), "isRecording"));
+        Assert.Equal("AudioClips8", Resources.LoadAll<AudioClip>("AudioClips").Last().name);
+    }
+
+    [Fact]
     public void CreditsSlideInAndAShoutSlidesThemAway()
     {
-        Play.Menu(Play.Shouts(6.5, 8.0));
+        // The second shout outlasts the slide out, and picks nothing on the main menu.
+        Play.Menu(Play.Voice((6.5, 6.7, Play.Shout), (8.0, 8.7, Play.Shout)));
         Engine.Run(7.2);
         Assert.Equal(0, Play.Get("Credit").transform.position.y);
         Assert.False(Play.Get("MainMenuPanel").activeSelf);
-        Engine.Run(8.7);
+        Engine.Run(8.8);
+        Assert.Equal(1, Play.Printed("Credit"));
         Assert.Equal(-1200, Play.Get("Credit").transform.position.y);
         Assert.True(Play.Get("MainMenuPanel").activeSelf);
     }

@@ -30,7 +30,7 @@ public class Bird : ObstacleBase
         {
             curTime += Time.deltaTime;
         }
-        if ((!canMove && curTime >= reMoveTime))
+        if (!canMove && curTime >= reMoveTime)
         {
             curTime = 0;
             canMove = true;

@@ -35,8 +35,7 @@ public class Cutter : ObstacleBase
     }
 
     /// <summary>
-    /// Not called in this class, so it is presumably an animation event; it resizes the collider to
-    /// match the drag pose.
+    /// Called by the drag animation's event; it resizes the collider to match the drag pose.
     /// </summary>
     void Drag()
     {
